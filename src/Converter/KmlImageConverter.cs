@@ -1,0 +1,36 @@
+using System;
+
+using TELVEREN.XmlData;
+using TELVEREN.XmlData.Image;
+
+using Google.KML;
+
+namespace TELVEREN.Converter
+{
+    public class KmlImageConverter : KmlConverter
+    {
+        protected override void Convert(XmlLayer imageLayer, geDocument doc)
+        {
+            geFolder folder = createFolder(imageLayer);
+            doc.Features.Add(folder);
+            foreach (XmlImageData imageData in imageLayer.Datas)
+            {
+                geGroundOverlay gmGroundOverlay = createGroundOverlay(imageData);
+                gmGroundOverlay.Visibility = XmlConvVal.DisplayToVisibility(imageLayer.Style.Display);
+                folder.Features.Add(gmGroundOverlay);
+            }
+        }
+        private geGroundOverlay createGroundOverlay(XmlImageData layerData)
+        {
+            double[] doubleArray = XmlConvVal.CoordinateToCoordinate(layerData.ImageMapping.LeftTopCorner.Coordinate);
+            double[] array = XmlConvVal.CoordinateToCoordinate(layerData.ImageMapping.RightBottomCorner.Coordinate);
+            geGroundOverlay.geLatLonBox geLatLonBox = new geGroundOverlay.geLatLonBox(new geAngle90(doubleArray[1]), new geAngle90(array[1]), new geAngle180(array[0]), new geAngle180(doubleArray[0]));
+            geGroundOverlay gmGroundOverlay = new geGroundOverlay(geLatLonBox);
+            gmGroundOverlay.Icon = new geIcon(layerData.Src);
+            gmGroundOverlay.Name = layerData.Name;
+            gmGroundOverlay.Snippet = layerData.Description;
+            gmGroundOverlay.Description = XmlConvVal.AttributeToDescription(layerData.Attribute);
+            return gmGroundOverlay;
+        }
+    }
+}

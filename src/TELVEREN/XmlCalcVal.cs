@@ -1,0 +1,35 @@
+using System;
+
+namespace TELVEREN
+{
+    public static class XmlCalcVal
+    {
+        /// <summary>
+        /// メートルを経度に変換
+        /// </summary>
+        /// <param name="meter"></param>
+        /// <param name="lat"></param>
+        /// <returns></returns>
+        public static double MeterToLon(double meter, double lat)
+        {
+            double r = 6366197.7236758135;
+            double circleOfLatitudeRaduis = Math.Cos(lat / 180 * Math.PI) * r;
+            double meterPerDegree = circleOfLatitudeRaduis * 2 * Math.PI / 360;
+            double lon = meter / meterPerDegree;
+
+            return lon;
+        }
+
+        /// <summary>
+        /// メートルを緯度に変換
+        /// </summary>
+        /// <param name="meter"></param>
+        /// <returns></returns>
+        public static double MeterToLat(double meter)
+        {
+            double lat = meter / 111263.283;
+
+            return lat;
+        }
+    }
+}

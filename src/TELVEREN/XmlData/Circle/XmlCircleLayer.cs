@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Circle
+{
+    public class XmlCircleLayer : XmlLayer
+    {
+    }
+}

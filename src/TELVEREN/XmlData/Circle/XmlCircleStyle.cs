@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Circle
+{
+    public class XmlCircleStyle : Xml2DStyle
+    {
+    }
+}

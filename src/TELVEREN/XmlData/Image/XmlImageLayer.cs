@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Image
+{
+    public class XmlImageLayer : XmlLayer
+    {
+    }
+}

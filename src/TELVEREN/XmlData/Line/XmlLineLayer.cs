@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Line
+{
+    public class XmlLineLayer : XmlLayer
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Point
+{
+    public class XmlPointLayer : XmlLayer
+    {
+    }
+}

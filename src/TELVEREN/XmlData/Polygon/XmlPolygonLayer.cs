@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Polygon
+{
+    public class XmlPolygonLayer : XmlLayer
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Polygon
+{
+    public class XmlPolygonStyle : Xml2DStyle
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData.Text
+{
+    public class XmlTextLayer : XmlLayer
+    {
+    }
+}

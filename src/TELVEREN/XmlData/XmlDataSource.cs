@@ -1,0 +1,6 @@
+namespace TELVEREN.XmlData
+{
+    public abstract class XmlDataSource : XmlObject
+    {
+    }
+}

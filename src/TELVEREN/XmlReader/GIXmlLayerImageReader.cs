@@ -1,0 +1,97 @@
+using TELVEREN.XmlData;
+using TELVEREN.XmlData.Image;
+using System;
+using System.Collections.Generic;
+using System.Xml;
+
+namespace TELVEREN.XmlReader
+{
+    public class GIXmlLayerImageReader : GIXmlLayerReader
+    {
+        public override XmlLayer ReadLayer(XmlElement layer)
+        {
+            XmlImageLayer imageLayer = new XmlImageLayer();
+            //基本属性を読み込む
+            readObject(layer, imageLayer);
+            //スタイルを読み込む
+            imageLayer.Style = readImageStyle(layer);
+            //画像データを読み込む
+            imageLayer.Datas = readImageData(layer);
+
+            return imageLayer;
+        }
+        private XmlImageStyle readImageStyle(XmlElement layer)
+        {
+            XmlNodeList n = layer.GetElementsByTagName("style");
+            if (n.Count == 0)
+            {
+                throw new Exception("<style>タグが無いファイルです。");
+            }
+            XmlElement element = (XmlElement)n[0];
+
+            XmlImageStyle style = new XmlImageStyle();
+            readStyle(element, style);
+            style.Plane= readTag(element, "plane");
+
+            return style;
+        }
+
+        private List<XmlDataSource> readImageData(XmlElement layer)
+        {
+            List<XmlDataSource> data = new List<XmlDataSource>();
+            XmlNodeList n = layer.GetElementsByTagName("image");
+            if (n.Count == 0)
+            {
+                return data;
+            }
+
+            foreach (XmlElement imageElement in n)
+            {
+                if (imageElement.ParentNode.Name.Equals("layer"))
+                {
+                    XmlImageData id = new XmlImageData();
+                    //基本属性を取得
+                    readObject(imageElement, id);
+                    //ポイント固有の属性を取得
+                    id.Attribute = readTag(imageElement, "attribute");
+
+                    id.Type = imageElement.GetAttributeNode("type").InnerText;
+                    id.Src = imageElement.GetAttributeNode("src").InnerText;
+                    id.ImageMapping = createImageMapping(imageElement);
+                    if (id.ImageMapping != null)
+                    {
+                        data.Add(id);
+                    }
+                }
+            }
+
+            return data;
+        }
+
+        private XmlImageData.XmlImageMapping createImageMapping(XmlElement layer)
+        {
+            XmlNodeList n = layer.GetElementsByTagName("controlPoint");
+            if (n.Count == 0)
+            {
+                return null;
+            }
+            XmlElement element = (XmlElement)n[0];
+ 
+            XmlImageData.XmlImageMapping mapping = new XmlData.Image.XmlImageData.XmlImageMapping();
+            mapping.Crs = new XmlData.XmlObject.XmlCrs();
+            mapping.Crs.Uuidref = readAttribute(layer, "CRS", "uuidref");
+
+            mapping.LeftBottomCorner = createPosition(element, "LeftBottomCorner");
+            mapping.LeftTopCorner = createPosition(element, "LeftTopCorner");
+            mapping.RightBottomCorner = createPosition(element, "RightBottomCorner");
+            mapping.RightTopCorner = createPosition(element, "RightTopCorner");
+
+            if (mapping.LeftTopCorner == null || mapping.LeftBottomCorner == null || mapping.RightTopCorner == null || mapping.RightBottomCorner == null)
+            {
+                return null;
+            }
+
+            return mapping;
+        }
+    }
+}
