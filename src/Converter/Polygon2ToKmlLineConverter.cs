@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Google.KML;
 using TELVEREN.XmlData;
 using TELVEREN.XmlData.Polygon;
-using TELVEREN.XmlData.XmlObject;
+using static TELVEREN.XmlData.XmlObject;
 
 namespace TELVEREN.Converter
 {

@@ -3,9 +3,9 @@ using System.Xml;
 
 namespace TELVEREN
 {
-    public static class GIXmlLayerReaderFactory
+    public static partial class GIXmlLayerReaderFactory
     {
-        public static GIXmlLayerReader Create(XmlElement layer)
+        private static GIXmlLayerReader createByChildElements(XmlElement layer)
         {
             foreach (XmlElement obj in layer.ChildNodes)
             {

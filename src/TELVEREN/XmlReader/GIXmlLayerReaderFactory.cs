@@ -4,13 +4,14 @@ using System.Xml;
 
 namespace TELVEREN
 {
-    public static class GIXmlLayerReaderFactory
+    public static partial class GIXmlLayerReaderFactory
     {
         public static GIXmlLayerReader Create(XmlElement layer)
         {
             if (!layer.HasAttributes)
             {
-                throw new Exception("<layer>のdatatype属性が無いファイルです。");
+                // datatype属性が無い場合は子要素からレイヤの種別を判断する
+                return createByChildElements(layer);
             }
             switch (layer.GetAttributeNode("datatype").InnerText)
             {

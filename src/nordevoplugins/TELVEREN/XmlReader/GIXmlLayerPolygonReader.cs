@@ -1,6 +1,6 @@
 using TELVEREN.XmlData;
 using TELVEREN.XmlData.Polygon;
-using TELVEREN.XmlData.XmlObject;
+using static TELVEREN.XmlData.XmlObject;
 using System;
 using System.Collections.Generic;
 using System.Xml;
