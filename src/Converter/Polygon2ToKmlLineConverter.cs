@@ -67,7 +67,7 @@ namespace TELVEREN.Converter
         {
             if (string.IsNullOrEmpty(ID))
             {
-                ID = "LineID-" + m_s_nIDCount.ToString();
+                ID = "PolygonLineID-" + m_s_nIDCount.ToString();
                 m_s_nIDCount++;
             }
             return ID;
