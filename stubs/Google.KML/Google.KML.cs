@@ -167,13 +167,13 @@ namespace Google.KML
     }
 
     /// <summary>
-    /// 緯度(-90～90度)
+    /// 角度
     /// </summary>
-    public class geAngle90
+    public abstract class geAngle
     {
         private readonly double value;
 
-        public geAngle90(double value)
+        protected geAngle(double value)
         {
             this.value = value;
         }
@@ -185,20 +185,22 @@ namespace Google.KML
     }
 
     /// <summary>
+    /// 緯度(-90～90度)
+    /// </summary>
+    public class geAngle90 : geAngle
+    {
+        public geAngle90(double value) : base(value)
+        {
+        }
+    }
+
+    /// <summary>
     /// 経度(-180～180度)
     /// </summary>
-    public class geAngle180
+    public class geAngle180 : geAngle
     {
-        private readonly double value;
-
-        public geAngle180(double value)
+        public geAngle180(double value) : base(value)
         {
-            this.value = value;
-        }
-
-        public override string ToString()
-        {
-            return geDocument.ToText(value);
         }
     }
 
@@ -260,26 +262,19 @@ namespace Google.KML
 
         internal override void Write(XmlWriter writer)
         {
-            writer.WriteStartElement("LineString");
+            writer.WriteStartElement(GetType().Name.Substring(2));
             geCoordinates.Write(writer, coordinates);
             writer.WriteEndElement();
         }
     }
 
-    public class geLinearRing : geGeometry
+    /// <summary>
+    /// 閉じた線(ポリゴンの境界)
+    /// </summary>
+    public class geLinearRing : geLineString
     {
-        private readonly List<geCoordinates> coordinates;
-
-        public geLinearRing(List<geCoordinates> coordinates)
+        public geLinearRing(List<geCoordinates> coordinates) : base(coordinates)
         {
-            this.coordinates = coordinates;
-        }
-
-        internal override void Write(XmlWriter writer)
-        {
-            writer.WriteStartElement("LinearRing");
-            geCoordinates.Write(writer, coordinates);
-            writer.WriteEndElement();
         }
     }
 
