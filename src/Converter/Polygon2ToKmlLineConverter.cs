@@ -50,7 +50,7 @@ namespace TELVEREN.Converter
 
             XmlCurve curve = layerData.Surface.Patch.Generator.Curves[0];
             List<geCoordinates> kmlCoordinateList = new List<geCoordinates>();
-            for (int i = 0; i < curve.Segment.Coordinate.Count - 1; i++)
+            for (int i = 0; i < curve.Segment.Coordinate.Count; i++)
             {
                 string coordinate = curve.Segment.Coordinate[i];
                 double[] dCoordinate = XmlConvVal.CoordinateToCoordinate(coordinate);

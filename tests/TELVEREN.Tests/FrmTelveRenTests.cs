@@ -69,6 +69,8 @@ namespace TELVEREN.Tests
             XElement polygon = placemarkOf(doc, "区域.緑面");
             Assert.Null(polygon.Element(kml + "Polygon"));
             Assert.NotNull(polygon.Element(kml + "LineString"));
+            // 閉じたリングは最後の座標まで書き出され、輪郭が閉じる
+            Assert.Equal("139,35 139.1,35 139.1,35.1 139,35", (string)polygon.Element(kml + "LineString").Element(kml + "coordinates"));
             Assert.Equal("b2ff0000", (string)styleOf(doc, polygon).Element(kml + "LineStyle").Element(kml + "color"));
             // 線レイヤとポリゴン(線)レイヤのスタイルIDは、連番がそろっても重ならない
             string[] idPrefixes = doc.Descendants(kml + "Style").Select(s => ((string)s.Attribute("id")).TrimEnd("0123456789".ToCharArray())).ToArray();
