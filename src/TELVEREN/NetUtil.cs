@@ -17,11 +17,11 @@ namespace TELVEREN
         public static bool IsGotWriteAccessPermission(string path)
         {
             FileSystemAccessRule rule = GetCurrentAccessRule(path);
-            return rule != null && (rule.FileSystemRights & FileSystemRights.Write) == FileSystemRights.Write;
+            return rule != null && rule.AccessControlType == AccessControlType.Allow && (rule.FileSystemRights & FileSystemRights.Write) == FileSystemRights.Write;
         }
 
         /// <summary>
-        /// 指定パスに対して、現在のユーザが持つアクセスルールを取得する
+        /// 指定パスに対して、現在のユーザが持つ書き込みに関わるアクセスルールのうち、ACLの順で最初のものを取得する
         /// </summary>
         /// <param name="path"></param>
         /// <returns></returns>
@@ -41,7 +41,7 @@ namespace TELVEREN
 
             //現在のユーザが有すれアクセス権限を取得
             return accessRules.FirstOrDefault(
-                    rule => sids.Contains(rule.IdentityReference));
+                    rule => sids.Contains(rule.IdentityReference) && (rule.FileSystemRights & FileSystemRights.Write) != 0);
         }
     }
 }
