@@ -88,7 +88,7 @@ namespace TELVEREN
             }
             if (layer is XmlPolygonLayer)
             {
-                return polygonToLine ? (KmlConverter)new Polygon2ToKmlLineConverter() : new KmlPolygonConverter();
+                return polygonToLine ? (KmlConverter)new PolygonToKmlLineConverter() : new KmlPolygonConverter();
             }
             if (layer is XmlTextLayer)
             {

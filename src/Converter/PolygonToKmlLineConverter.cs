@@ -8,7 +8,7 @@ using static TELVEREN.XmlData.XmlObject;
 
 namespace TELVEREN.Converter
 {
-    class Polygon2ToKmlLineConverter : KmlConverter
+    class PolygonToKmlLineConverter : KmlConverter
     {
         protected override void Convert(XmlLayer layer, geDocument doc)
         {
@@ -61,14 +61,14 @@ namespace TELVEREN.Converter
             return gmPlacemark;
         }
 
-        private static int m_s_nIDCount = 1;
+        private static int idCount = 1;
         public string ID;
         private string getID()
         {
             if (string.IsNullOrEmpty(ID))
             {
-                ID = "PolygonLineID-" + m_s_nIDCount.ToString();
-                m_s_nIDCount++;
+                ID = "PolygonLineID-" + idCount.ToString();
+                idCount++;
             }
             return ID;
         }
