@@ -45,22 +45,22 @@ namespace TELVEREN.Converter
             gmPlacemark.Name = layerData.Name;
             gmPlacemark.Snippet = layerData.Description;
             gmPlacemark.Description = XmlConvVal.AttributeToDescription(layerData.Attribute);
-            List<geCoordinates> coorinateList = new List<geCoordinates>();
+            List<geCoordinates> coordinateList = new List<geCoordinates>();
 
             double[] dCoordinate = XmlConvVal.CoordinateToCoordinate(layerData.Center.Position.Coordinate);
-            double raduis = XmlConvVal.RaduisToMeter(layerData.Radius.Value);
-            double raduisLat = XmlCalcVal.MeterToLat(raduis);
-            double raduisLon = XmlCalcVal.MeterToLon(raduis, dCoordinate[1]);
+            double radius = XmlConvVal.RadiusToMeter(layerData.Radius.Value);
+            double radiusLat = XmlCalcVal.MeterToLat(radius);
+            double radiusLon = XmlCalcVal.MeterToLon(radius, dCoordinate[1]);
 
-            for (int cnt = 0; cnt <= 360; cnt += 5)
+            for (int degree = 0; degree <= 360; degree += 5)
             {
-                double dLat = Math.Sin(cnt / 180.0 * Math.PI) * raduisLat;
-                double dLon = Math.Cos(cnt / 180.0 * Math.PI) * raduisLon;
+                double dLat = Math.Sin(degree / 180.0 * Math.PI) * radiusLat;
+                double dLon = Math.Cos(degree / 180.0 * Math.PI) * radiusLon;
                 geCoordinates kmlCoordinate = new geCoordinates(new geAngle90(dCoordinate[1] + dLat), new geAngle180(dCoordinate[0] + dLon));
-                coorinateList.Add(kmlCoordinate);
+                coordinateList.Add(kmlCoordinate);
             }
 
-            geOuterBoundaryIs Boundary = new geOuterBoundaryIs(new geLinearRing(coorinateList));
+            geOuterBoundaryIs Boundary = new geOuterBoundaryIs(new geLinearRing(coordinateList));
             gmPlacemark.Geometry = new gePolygon(Boundary);
             
             return gmPlacemark;

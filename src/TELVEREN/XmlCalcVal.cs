@@ -13,8 +13,8 @@ namespace TELVEREN
         public static double MeterToLon(double meter, double lat)
         {
             double r = 6366197.7236758135;
-            double circleOfLatitudeRaduis = Math.Cos(lat / 180 * Math.PI) * r;
-            double meterPerDegree = circleOfLatitudeRaduis * 2 * Math.PI / 360;
+            double circleOfLatitudeRadius = Math.Cos(lat / 180 * Math.PI) * r;
+            double meterPerDegree = circleOfLatitudeRadius * 2 * Math.PI / 360;
             double lon = meter / meterPerDegree;
 
             return lon;

@@ -165,7 +165,7 @@ namespace TELVEREN
         /// </summary>
         /// <param name="radius"></param>
         /// <returns></returns>
-        public static double RaduisToMeter(string radius)
+        public static double RadiusToMeter(string radius)
         {
             try
             {
