@@ -22,10 +22,10 @@ namespace TELVEREN.Converter
         }
         private geGroundOverlay createGroundOverlay(XmlImageData layerData)
         {
-            double[] doubleArray = XmlConvVal.CoordinateToCoordinate(layerData.ImageMapping.LeftTopCorner.Coordinate);
-            double[] array = XmlConvVal.CoordinateToCoordinate(layerData.ImageMapping.RightBottomCorner.Coordinate);
-            geGroundOverlay.geLatLonBox geLatLonBox = new geGroundOverlay.geLatLonBox(new geAngle90(doubleArray[1]), new geAngle90(array[1]), new geAngle180(array[0]), new geAngle180(doubleArray[0]));
-            geGroundOverlay gmGroundOverlay = new geGroundOverlay(geLatLonBox);
+            double[] leftTop = XmlConvVal.CoordinateToCoordinate(layerData.ImageMapping.LeftTopCorner.Coordinate);
+            double[] rightBottom = XmlConvVal.CoordinateToCoordinate(layerData.ImageMapping.RightBottomCorner.Coordinate);
+            geGroundOverlay.geLatLonBox latLonBox = new geGroundOverlay.geLatLonBox(new geAngle90(leftTop[1]), new geAngle90(rightBottom[1]), new geAngle180(rightBottom[0]), new geAngle180(leftTop[0]));
+            geGroundOverlay gmGroundOverlay = new geGroundOverlay(latLonBox);
             gmGroundOverlay.Icon = new geIcon(layerData.Src);
             gmGroundOverlay.Name = layerData.Name;
             gmGroundOverlay.Snippet = layerData.Description;

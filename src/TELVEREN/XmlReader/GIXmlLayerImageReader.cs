@@ -49,18 +49,18 @@ namespace TELVEREN.XmlReader
             {
                 if (imageElement.ParentNode.Name.Equals("layer"))
                 {
-                    XmlImageData id = new XmlImageData();
+                    XmlImageData imageData = new XmlImageData();
                     //基本属性を取得
-                    readObject(imageElement, id);
+                    readObject(imageElement, imageData);
                     //ポイント固有の属性を取得
-                    id.Attribute = readTag(imageElement, "attribute");
+                    imageData.Attribute = readTag(imageElement, "attribute");
 
-                    id.Type = imageElement.GetAttributeNode("type").InnerText;
-                    id.Src = imageElement.GetAttributeNode("src").InnerText;
-                    id.ImageMapping = createImageMapping(imageElement);
-                    if (id.ImageMapping != null)
+                    imageData.Type = imageElement.GetAttributeNode("type").InnerText;
+                    imageData.Src = imageElement.GetAttributeNode("src").InnerText;
+                    imageData.ImageMapping = createImageMapping(imageElement);
+                    if (imageData.ImageMapping != null)
                     {
-                        data.Add(id);
+                        data.Add(imageData);
                     }
                 }
             }

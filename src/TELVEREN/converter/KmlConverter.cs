@@ -22,10 +22,10 @@ namespace TELVEREN
         }
         protected geFolder createFolder(XmlLayer layer)
         {
-            geFolder set = new geFolder();
-            set.Name = layer.Name + "." + layer.Style.Name;
-            set.Description = layer.Description;
-            return set;
+            geFolder folder = new geFolder();
+            folder.Name = layer.Name + "." + layer.Style.Name;
+            folder.Description = layer.Description;
+            return folder;
         }
     }
 }
