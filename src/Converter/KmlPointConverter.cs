@@ -17,9 +17,8 @@ namespace TELVEREN.Converter
             geStyle style = createStyle(pointLayer);
             doc.StyleSelectors.Add(style);
 
-            foreach (XmlDataSource data in pointLayer.Datas)
+            foreach (XmlPointData pointData in pointLayer.Datas)
             {
-                XmlPointData pointData = (XmlPointData)data;
                 gePlacemark placemark = createPlacemark(pointData);
                 placemark.Visibility =
                         XmlConvVal.DisplayToVisibility(pointLayer.Style.Display);

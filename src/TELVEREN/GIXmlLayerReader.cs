@@ -94,11 +94,9 @@ namespace TELVEREN
             proxy.OrientableCurveID = element.GetAttributeNode("id").InnerText;
 
             XmlNodeList proxyNodes = element.GetElementsByTagName("proxy");
-            string proxyAttrVal;
             foreach (XmlElement proxyNode in proxyNodes)
             {
-                proxyAttrVal = proxyNode.GetAttributeNode("idref").InnerText;
-                proxy.ProxyIDRef.Add(proxyAttrVal);
+                proxy.ProxyIDRef.Add(proxyNode.GetAttributeNode("idref").InnerText);
             }
 
             proxy.Orientation = readTag(element, "orientation");

@@ -56,21 +56,19 @@ namespace TELVEREN.XmlReader
                 }
             }
 
-            XmlElement curveElement;
             XmlNodeList nodes;
             XmlElement element;
             foreach (XmlElement curve in curves)
             {
-                curveElement = (XmlElement)curve;
-                if (curveElement.ParentNode.Name.Equals("layer"))
+                if (curve.ParentNode.Name.Equals("layer"))
                 {
                     XmlLineData ld = new XmlLineData();
                     //基本属性を取得
-                    readObject(curveElement, ld);
+                    readObject(curve, ld);
                     //ポイント固有の属性を取得
-                    ld.Attribute = readTag(curveElement, "attribute");
+                    ld.Attribute = readTag(curve, "attribute");
 
-                    nodes = curveElement.GetElementsByTagName("GM_Curve");
+                    nodes = curve.GetElementsByTagName("GM_Curve");
                     if (nodes.Count == 0)
                     {
                         continue;

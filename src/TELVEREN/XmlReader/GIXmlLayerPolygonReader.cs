@@ -172,9 +172,8 @@ namespace TELVEREN.XmlReader
             nodes = generator.GetElementsByTagName("GM_Curve");
             if (nodes.Count == 0)
                 return null;
-            foreach (var item in nodes)
+            foreach (XmlElement gmCurve in nodes)
                 {
-                XmlElement gmCurve = (XmlElement)item;
                 XmlCurve child = createCurve(gmCurve);
                 if (child == null || child.Segment == null || child.Segment.Coordinate == null || child.Segment.Coordinate.Count == 0)
                     return null;
