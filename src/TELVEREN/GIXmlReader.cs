@@ -27,9 +27,7 @@ namespace TELVEREN
             {
                 if (node.Name.Equals("layer"))
                 {
-                    XmlElement el = (XmlElement)node;
-                    XmlLayer xmlLayer = readLayer(el);
-                    xmlLayerList.Add(xmlLayer);
+                    xmlLayerList.Add(readLayer((XmlElement)node));
                 }
             }
 
@@ -59,10 +57,7 @@ namespace TELVEREN
 
         private static XmlLayer readLayer(XmlElement layer)
         {
-            GIXmlLayerReader reader = GIXmlLayerReaderFactory.Create(layer);
-            XmlLayer xmlLayer = reader.ReadLayer(layer);
-
-            return xmlLayer;
+            return GIXmlLayerReaderFactory.Create(layer).ReadLayer(layer);
         }
     }
 }

@@ -15,9 +15,7 @@ namespace TELVEREN
             double r = 6366197.7236758135;
             double circleOfLatitudeRadius = Math.Cos(lat / 180 * Math.PI) * r;
             double meterPerDegree = circleOfLatitudeRadius * 2 * Math.PI / 360;
-            double lon = meter / meterPerDegree;
-
-            return lon;
+            return meter / meterPerDegree;
         }
 
         /// <summary>
@@ -27,9 +25,7 @@ namespace TELVEREN
         /// <returns></returns>
         public static double MeterToLat(double meter)
         {
-            double lat = meter / 111263.283;
-
-            return lat;
+            return meter / 111263.283;
         }
     }
 }

@@ -13,9 +13,7 @@ namespace TELVEREN
         /// <returns></returns>
         public static bool DisplayToVisibility(string display)
         {
-            bool isVisible = string.Equals(display, "on", StringComparison.CurrentCultureIgnoreCase);
-
-            return isVisible;
+            return string.Equals(display, "on", StringComparison.CurrentCultureIgnoreCase);
         }
 
         public static double[] CoordinateToCoordinate(string coordinate)
@@ -73,8 +71,7 @@ namespace TELVEREN
             {
                 if (rgbValues.Length == 3)
                 {
-                    Color color = Color.FromArgb(alpha, int.Parse(rgbValues[0]), int.Parse(rgbValues[1]), int.Parse(rgbValues[2]));
-                    return color;
+                    return Color.FromArgb(alpha, int.Parse(rgbValues[0]), int.Parse(rgbValues[1]), int.Parse(rgbValues[2]));
                 }
             }
             catch (Exception)
@@ -169,9 +166,7 @@ namespace TELVEREN
         {
             try
             {
-                double radiusVal = double.Parse(radius);
-
-                return radiusVal;
+                return double.Parse(radius);
             }
             catch (Exception)
             {

@@ -79,13 +79,11 @@ namespace TELVEREN.XmlReader
             if (nodes.Count == 0) return null;
             XmlElement symbol = (XmlElement)nodes[0];
 
-            XmlPointStyle.XmlPointInfoSymbol res = new XmlPointStyle.XmlPointInfoSymbol()
+            return new XmlPointStyle.XmlPointInfoSymbol()
             {
                 Size = readTag(symbol, "size"),
                 Uri = readTag(symbol, "uri"),
             };
-
-            return res;
             }
         }
     }

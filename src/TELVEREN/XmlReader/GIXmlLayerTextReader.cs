@@ -57,14 +57,12 @@ namespace TELVEREN.XmlReader
 
             XmlElement font = (XmlElement)nodes[0];
 
-            XmlTextStyle.XmlTextFont result = new XmlTextStyle.XmlTextFont()
+            return new XmlTextStyle.XmlTextFont()
             {
                 Name = readTag(font, "name"),
                 Style = readTag(font, "style"),
                 Size = readTag(font, "size"),
             };
-
-            return result;
             }
 
         /// <summary>
