@@ -9,9 +9,9 @@ namespace TELVEREN
     {
         public abstract XmlLayer ReadLayer(XmlElement layer);
 
-        protected string readTag(XmlElement layer, string tag)
+        protected string readTag(XmlElement element, string tag)
         {
-            XmlNodeList nodes= layer.GetElementsByTagName(tag);
+            XmlNodeList nodes= element.GetElementsByTagName(tag);
             if (nodes.Count == 0)
             {
                 return string.Empty;
@@ -20,7 +20,7 @@ namespace TELVEREN
             //親要素を調べて、片方だけ取り出す
             for (int i = 0; i < nodes.Count; i++)
             {
-                if (nodes[i].ParentNode.Name.Equals(layer.Name))
+                if (nodes[i].ParentNode.Name.Equals(element.Name))
                 {
                     return nodes[i].InnerText; 
                 }
@@ -29,9 +29,9 @@ namespace TELVEREN
             return string.Empty;
         }
 
-        protected string readAttribute(XmlElement layer, string tag, string attributeName)
+        protected string readAttribute(XmlElement element, string tag, string attributeName)
         {
-            XmlNodeList nodes = layer.GetElementsByTagName(tag);
+            XmlNodeList nodes = element.GetElementsByTagName(tag);
             if (nodes.Count == 0)
             {
                 return string.Empty;

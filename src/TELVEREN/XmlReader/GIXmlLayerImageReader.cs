@@ -68,9 +68,9 @@ namespace TELVEREN.XmlReader
             return data;
         }
 
-        private XmlImageData.XmlImageMapping createImageMapping(XmlElement layer)
+        private XmlImageData.XmlImageMapping createImageMapping(XmlElement image)
         {
-            XmlNodeList n = layer.GetElementsByTagName("controlPoint");
+            XmlNodeList n = image.GetElementsByTagName("controlPoint");
             if (n.Count == 0)
             {
                 return null;
@@ -79,7 +79,7 @@ namespace TELVEREN.XmlReader
  
             XmlImageData.XmlImageMapping mapping = new XmlData.Image.XmlImageData.XmlImageMapping();
             mapping.Crs = new XmlData.XmlObject.XmlCrs();
-            mapping.Crs.Uuidref = readAttribute(layer, "CRS", "uuidref");
+            mapping.Crs.Uuidref = readAttribute(image, "CRS", "uuidref");
 
             mapping.LeftBottomCorner = createPosition(element, "LeftBottomCorner");
             mapping.LeftTopCorner = createPosition(element, "LeftTopCorner");

@@ -47,11 +47,11 @@ namespace TELVEREN.XmlReader
         /// <summary>
         /// XmlTextFontを取得する
         /// </summary>
-        /// <param name="layer"></param>
+        /// <param name="style"></param>
         /// <returns></returns>
-        private XmlTextStyle.XmlTextFont createFont(XmlElement layer)
+        private XmlTextStyle.XmlTextFont createFont(XmlElement style)
             {
-            XmlNodeList nodes = layer.GetElementsByTagName("font");
+            XmlNodeList nodes = style.GetElementsByTagName("font");
             if (nodes.Count == 0)
                 return null;
 
