@@ -100,16 +100,36 @@ namespace TELVEREN.Tests
             Assert.Equal("出力フォルダが見つかりません。", Assert.Throws<Exception>(() => FrmTelveRen.ConvertFile("sample.xml", "", false)).Message);
         }
 
-        [Fact]
-        public void ReadXml_LayerWithoutDatatype_IsReadByItsChildElements()
+        [Theory]
+        [InlineData("<layer>")]
+        [InlineData("<layer id=\"L1\">")]
+        [InlineData("<layer><!-- コメント -->")]
+        public void ReadXml_LayerWithoutDatatype_IsReadByItsChildElements(string layerTag)
         {
             string xmlFile = Path.Combine(createFolder(), "nodatatype.xml");
-            File.WriteAllText(xmlFile, "<GI><dataset><layer><name>施設</name><style><name>青丸</name></style>"
+            File.WriteAllText(xmlFile, "<GI><dataset>" + layerTag + "<name>施設</name><style><name>青丸</name></style>"
                 + "<point><point><position><coordinate>139.75 35.68</coordinate></position></point></point></layer></dataset></GI>");
 
             XmlData.XmlLayer layer = GIXmlReader.ReadXml(xmlFile).Single();
             Assert.IsType<XmlData.Point.XmlPointLayer>(layer);
             Assert.Single(layer.Datas);
+        }
+
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void ConvertFile_SurfaceWithoutGMSurfaceAndEmptyLayers_WriteNoPlacemark(bool polygonToLine)
+        {
+            string folder = createFolder();
+            string xmlFile = Path.Combine(folder, "empty.xml");
+            string polygonStyle = "<style><name>緑面</name><rgb>0,0,255</rgb><width>2,static</width><brush>1</brush><hrgb>0,255,0</hrgb></style>";
+            File.WriteAllText(xmlFile, "<GI><dataset><layer datatype=\"PolygonData\"><name>区域</name>" + polygonStyle + "<surface><name>壊れた面</name></surface></layer>"
+                + "<layer datatype=\"PolygonData\"><name>空</name>" + polygonStyle + "</layer>"
+                + "<layer datatype=\"TextData\"><name>注記</name><style><name>黒字</name><rgb>0,0,0</rgb></style></layer></dataset></GI>");
+
+            XDocument doc = XDocument.Load(FrmTelveRen.ConvertFile(xmlFile, folder, polygonToLine));
+            Assert.Equal(3, doc.Descendants(kml + "Folder").Count());
+            Assert.Empty(doc.Descendants(kml + "Placemark"));
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace TELVEREN.XmlReader
             {
             XmlNodeList surfaces = layer.GetElementsByTagName("surface");
             if (surfaces.Count == 0)
-                return null;
+                return new List<XmlDataSource>();
 
             List<XmlDataSource> res = new List<XmlDataSource>();
             foreach (XmlElement surface in surfaces)
@@ -62,7 +62,7 @@ namespace TELVEREN.XmlReader
 
             XmlNodeList nodes = element.GetElementsByTagName("GM_Surface");
             if (nodes.Count == 0)
-                return res;
+                return null;
             XmlElement gmSurface = (XmlElement)nodes[0];
 
             res.ID = gmSurface.GetAttributeNode("id").InnerText;

@@ -7,7 +7,7 @@ namespace TELVEREN
     {
         private static GIXmlLayerReader createByChildElements(XmlElement layer)
         {
-            foreach (XmlElement obj in layer.ChildNodes)
+            foreach (XmlNode obj in layer.ChildNodes)
             {
                 if (obj.Name.Equals("point"))
                 {

@@ -8,7 +8,7 @@ namespace TELVEREN
     {
         public static GIXmlLayerReader Create(XmlElement layer)
         {
-            if (!layer.HasAttributes)
+            if (!layer.HasAttribute("datatype"))
             {
                 // datatype属性が無い場合は子要素からレイヤの種別を判断する
                 return createByChildElements(layer);

@@ -74,7 +74,7 @@ namespace TELVEREN.XmlReader
             {
 
             XmlNodeList datas = layer.GetElementsByTagName("annotation");
-            if (datas.Count == 0) return null;
+            if (datas.Count == 0) return new List<XmlDataSource>();
             List<XmlDataSource> list = new List<XmlDataSource>();
             foreach (XmlElement data in datas)
                 {
