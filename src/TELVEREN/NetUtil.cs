@@ -34,14 +34,15 @@ namespace TELVEREN
                securityInfo.GetAccessRules(true, true, typeof(SecurityIdentifier))
                     .OfType<FileSystemAccessRule>();
             //現在のユーザーのセキュリティ識別子
-            WindowsIdentity currentOwner = WindowsIdentity.GetCurrent();
+            using (WindowsIdentity currentOwner = WindowsIdentity.GetCurrent())
+            {
+                IEnumerable<IdentityReference> sids =
+                      new[] { currentOwner.User }.Concat(currentOwner.Groups);
 
-            IEnumerable<IdentityReference> sids =
-                  new[] { currentOwner.User }.Concat(currentOwner.Groups);
-
-            //現在のユーザが有すれアクセス権限を取得
-            return accessRules.FirstOrDefault(
-                    rule => sids.Contains(rule.IdentityReference) && (rule.FileSystemRights & FileSystemRights.Write) != 0);
+                //現在のユーザが有すれアクセス権限を取得
+                return accessRules.FirstOrDefault(
+                        rule => sids.Contains(rule.IdentityReference) && (rule.FileSystemRights & FileSystemRights.Write) != 0);
+            }
         }
     }
 }
